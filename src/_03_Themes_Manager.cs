@@ -270,7 +270,7 @@ public class _03_Themes_Manager : MonoBehaviour
 				// The name swaps only after the halfway point, when the old text has faded to the
 				// off colour.
 				currentThemeName.GetComponent<TextMesh>().text = themeNames[j];
-				currentThemeName.GetComponent<Renderer>().material.color = Color.Lerp(_GLOBAL.color[0], _GLOBAL.color[0],  Mathf.SmoothStep(0f, 1f, Mathf.SmoothStep(0f, 1f, elapsedColorTime / (colorTime))));
+				currentThemeName.GetComponent<Renderer>().material.color = Color.Lerp(currentOffColor, _GLOBAL.color[0],  Mathf.SmoothStep(0f, 1f, Mathf.SmoothStep(0f, 1f, elapsedColorTime / (colorTime))));
 				elapsedColorTime += Time.deltaTime;
 			}
 				

@@ -1,5 +1,7 @@
 // Runs the game as the example's host does, one run at a time: the engine's state is static.
 using System;
+using System.Collections.Generic;
+using System.Reflection;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -10,16 +12,34 @@ public static class Game
 {
 	static StringWriter output;
 	static string prefsFile;
+	static Dictionary<FieldInfo, object> initialStatics;
 
-	// A new run of the program, over a settings file holding the lines given
+	static object Copy(object value)
+	{
+		return value is Array ? ((Array)value).Clone() : value;
+	}
+
+	// A new run of the program, over a settings file holding the lines given: the scripts' static
+	// fields go back to what they held before the first run
 	public static void Start(params string[] settings)
 	{
-		foreach (Type type in typeof(_GLOBAL).Assembly.GetTypes())
+		if (initialStatics == null)
 		{
-			if (type.TypeInitializer != null)
+			initialStatics = new Dictionary<FieldInfo, object>();
+			foreach (Type type in typeof(_GLOBAL).Assembly.GetTypes())
 			{
-				type.TypeInitializer.Invoke(null, null);
+				foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+				{
+					if (!field.IsLiteral)
+					{
+						initialStatics[field] = Copy(field.GetValue(null));
+					}
+				}
 			}
+		}
+		foreach (KeyValuePair<FieldInfo, object> pair in initialStatics)
+		{
+			pair.Key.SetValue(null, Copy(pair.Value));
 		}
 		prefsFile = Path.Combine(Path.GetTempPath(), "playerprefs-" + Guid.NewGuid() + ".txt");
 		if (settings.Length > 0)
@@ -41,10 +61,10 @@ public static class Game
 		return output.ToString();
 	}
 
-	// The settings file as the run leaves it
+	// The settings file, saved as the engine saves at quit
 	public static string Settings()
 	{
-		Host.End();
+		PlayerPrefs.Save();
 		return File.ReadAllText(prefsFile);
 	}
 
@@ -56,5 +76,10 @@ public static class Game
 	public static bool On(string name)
 	{
 		return Find(name).GetComponent<Renderer>().enabled;
+	}
+
+	public static bool Near(Color a, Color b)
+	{
+		return Math.Abs(a.r - b.r) < 0.05f && Math.Abs(a.g - b.g) < 0.05f && Math.Abs(a.b - b.b) < 0.05f;
 	}
 }
