@@ -371,8 +371,8 @@ public static class Levels
 		player.shot[1] = Shot("ShotPlayerTwo", 8, explosion);
 
 		bars.powerupBar = new GameObject[] { stage[11], stage[10] };
-		bars.goal[0] = Goal("goalTop", root, 0, 5.3f, !tutorial);
-		bars.goal[1] = Goal("goalBottom", root, 1, -5.3f, !tutorial);
+		bars.goal[0] = Goal("goalTop", root, 0, 5.7f, !tutorial);
+		bars.goal[1] = Goal("goalBottom", root, 1, -5.7f, !tutorial);
 		bars.goal[0].GetComponent<GoalControl>().otherGoal = bars.goal[1];
 		bars.goal[1].GetComponent<GoalControl>().otherGoal = bars.goal[0];
 		Detector(stage[1], bars.powerupBar, 0, "ShotPlayerOne(Clone)");

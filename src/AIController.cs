@@ -42,6 +42,7 @@ public class AIController : MonoBehaviour {
 		playerController = GetComponent<PlayerController>();
 		powerBarController = GetComponent<PowerupBarControl>();
 
+		nextShotTimeMin = _GLOBAL.nextShotTimeMin;
 		nextShotTimeMax = _GLOBAL.nextShotTimeMax;
 	}
 

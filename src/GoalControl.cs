@@ -177,10 +177,9 @@ public class GoalControl : MonoBehaviour {
 		// Sets the exact base speed, since the last lerp frame can stop just short of t = 1.
 		currentGoalSpeed = baseGoalSpeed;
 		
-		// Cleared before the immunity wait, so that wait doesn't actually block new hits.
-		goalScored = false;
-		
 		yield return new WaitForSeconds(goalImmunityTime);
+
+		goalScored = false;
 	}
 
 	//======================================================================

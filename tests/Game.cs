@@ -82,4 +82,37 @@ public static class Game
 	{
 		return Math.Abs(a.r - b.r) < 0.05f && Math.Abs(a.g - b.g) < 0.05f && Math.Abs(a.b - b.b) < 0.05f;
 	}
+
+	// From a launch past the tutorial, through the menu to the game: choice is the lines that
+	// pick the mode
+	public static void StartGame(string choice, params string[] settings)
+	{
+		Start(settings.Length > 0 ? settings : new[] { "First Time Load=1", "Tutorial State=1" });
+		Play("wait 6\ntap menuPlay\nwait 2\n" + choice + "\nwait 2");
+	}
+
+	// Player one drags a new shot from the middle of the bottom half to x and fires it
+	public static void ShootAt(float x)
+	{
+		Play("drag touchRegionBottom " + x.ToString(System.Globalization.CultureInfo.InvariantCulture) + " 0 0.1");
+	}
+
+	public static bool Playing(string sound)
+	{
+		return Find(sound).GetComponent<AudioSource>().isPlaying;
+	}
+
+	// Plays frame by frame until the condition holds, for at most the seconds given
+	public static bool Until(Func<bool> condition, float seconds)
+	{
+		for (int frame = 0; frame < seconds * 60; frame++)
+		{
+			if (condition())
+			{
+				return true;
+			}
+			Play("wait 0.017");
+		}
+		return condition();
+	}
 }

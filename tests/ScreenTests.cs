@@ -3,11 +3,6 @@ using Xunit;
 
 public class ScreenTests
 {
-	static bool Playing(string sound)
-	{
-		return Game.Find(sound).GetComponent<AudioSource>().isPlaying;
-	}
-
 	[Fact]
 	public void MenuNavigatesThroughModesAndDifficulties()
 	{
@@ -32,7 +27,7 @@ public class ScreenTests
 		Assert.True(Game.Find("letter8").transform.position.z < 0f);
 		Game.Play("wait 1");
 		Assert.EndsWith("quit\n", Game.Play("back\nwait 1").Replace("\r", ""));
-		Assert.True(Playing("audioMenuBackward"));
+		Assert.True(Game.Playing("audioMenuBackward"));
 	}
 
 	[Fact]
@@ -43,10 +38,10 @@ public class ScreenTests
 		GameObject oldSelector = Game.Find("menuSelector(Clone)");
 		Game.Play("tap theme0\nwait 1");
 		Assert.Equal(0, _GLOBAL.colorNum);
-		Assert.False(Playing("audioPaletteSelect01"));
+		Assert.False(Game.Playing("audioPaletteSelect01"));
 
 		Game.Play("tap theme5\nwait 1");
-		Assert.True(Playing("audioPaletteSelect06"));
+		Assert.True(Game.Playing("audioPaletteSelect06"));
 		Assert.Equal(5, _GLOBAL.colorNum);
 		Assert.Equal(_GLOBAL.primaryColour[5], _GLOBAL.color[2]);
 		Assert.Equal("BLUE", Game.Find("currentThemeName").GetComponent<TextMesh>().text);
@@ -85,7 +80,7 @@ public class ScreenTests
 		Assert.Contains("MusicIsOn=1", Game.Settings());
 		Game.Play("tap optionsSound\nwait 1");
 		Assert.False(Game.Find("musicMainMenu").GetComponent<AudioSource>().mute);
-		Assert.True(Game.On("optionsSoundOn") && Playing("audioMenuForward"));
+		Assert.True(Game.On("optionsSoundOn") && Game.Playing("audioMenuForward"));
 		Assert.Contains("MusicIsOn=0", Game.Settings());
 
 		string output = Game.Play("tap optionsRate\nwait 2\ntap optionsCredits\nwait 2\nback\nwait 2\ntap optionsBack\nwait 2\ntap menuOptions\nwait 2\ntap optionsTutorial\nwait 2");

@@ -131,6 +131,7 @@ namespace UnityEngine
 	public static class Physics
 	{
 		internal static HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
+		private const float contactOffset = 0.01f;
 
 		private static List<Collider> Colliders()
 		{
@@ -197,7 +198,8 @@ namespace UnityEngine
 					Vector3 d = a.transform.position - b.transform.position;
 					float overlapX = a.Half.x + b.Half.x - Math.Abs(d.x);
 					float overlapY = a.Half.y + b.Half.y - Math.Abs(d.y);
-					if (overlapX <= 0 || overlapY <= 0 || a.IsDead || b.IsDead)
+					// Boxes closer than the contact offset still touch, so a resting contact lasts
+					if (overlapX < -contactOffset || overlapY < -contactOffset || a.IsDead || b.IsDead)
 					{
 						continue;
 					}
@@ -212,13 +214,16 @@ namespace UnityEngine
 						}
 						continue;
 					}
-					if (overlapX < overlapY)
+					if (overlapX > 0 && overlapY > 0)
 					{
-						Resolve(bodyA, bodyB, new Vector3(d.x < 0 ? -overlapX : overlapX, 0, 0));
-					}
-					else
-					{
-						Resolve(bodyA, bodyB, new Vector3(0, d.y < 0 ? -overlapY : overlapY, 0));
+						if (overlapX < overlapY)
+						{
+							Resolve(bodyA, bodyB, new Vector3(d.x < 0 ? -overlapX : overlapX, 0, 0));
+						}
+						else
+						{
+							Resolve(bodyA, bodyB, new Vector3(0, d.y < 0 ? -overlapY : overlapY, 0));
+						}
 					}
 					string message = started ? "OnCollisionEnter" : "OnCollisionStay";
 					Engine.Send(a.gameObject, message, new Collision { gameObject = b.gameObject }, true);
