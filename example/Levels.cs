@@ -420,7 +420,7 @@ public static class Levels
 			Box(button, false, true);
 			Mesh(button, false);
 		}
-		float[][] limits = { new[] { -2.9f, 0f }, new[] { 2.9f, 0f }, new[] { 0f, -4.5f }, new[] { 0f, 0f }, new[] { 0f, 0f }, new[] { 0f, 4.5f } };
+		float[][] limits = { new[] { -2.7f, 0f }, new[] { 2.7f, 0f }, new[] { 0f, -4.5f }, new[] { 0f, 0f }, new[] { 0f, 0f }, new[] { 0f, 4.5f } };
 		for (int i = 0; i < 6; i++)
 		{
 			player.spawnLimits[i] = Make("spawnLimit" + i, root, limits[i][0], limits[i][1], 0f).transform;

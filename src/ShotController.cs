@@ -77,7 +77,7 @@ public class ShotController : MonoBehaviour
         }
 
         // Lock shot direction enable
-        if ((shotFired == true) && (shotDirectionLock == false) && (gameObject.transform.eulerAngles != correctShotRotation01))
+        if ((shotFired == true) && (shotDirectionLock == false))
         {
             if (gameObject.GetComponent<Rigidbody>().velocity.y > 0.0f)
             {
@@ -85,7 +85,7 @@ public class ShotController : MonoBehaviour
                 shotDirectionLock = true;    
             }       
         }
-        if ((shotFired == true) && (shotDirectionLock == false) && (gameObject.transform.eulerAngles != correctShotRotation02))
+        if ((shotFired == true) && (shotDirectionLock == false))
         {
             if (gameObject.GetComponent<Rigidbody>().velocity.y < 0.0f)
             {

@@ -115,4 +115,15 @@ public static class Game
 		}
 		return condition();
 	}
+
+	// Player one shoots at the cube until a goal has taken its fifth hit
+	public static bool ShootUntilGameOver()
+	{
+		for (int shot = 0; shot < 100 && Find("endTextBottom(Clone)") == null; shot++)
+		{
+			ShootAt(Find("Cube").transform.position.x);
+			Until(() => Find("endTextBottom(Clone)") != null, 0.5f);
+		}
+		return Find("endTextBottom(Clone)") != null;
+	}
 }

@@ -46,12 +46,14 @@ public class GameTests
 		Assert.Equal(2.7f, shot.transform.localScale.x);
 		Assert.Equal(5f, shot.GetComponent<Rigidbody>().mass);
 		Assert.Equal(-12f, shot.GetComponent<Rigidbody>().velocity.y, 3);
+		Game.Play("wait 0.1");
+		Assert.Equal(-12f, shot.GetComponent<Rigidbody>().velocity.y, 3);
 
 		// dragging past the side moves the held shot to the spawn limit and tilts it
 		Game.Play("wait 3");
 		Game.Play("drag touchRegionBottom -3.4 0 0.3");
 		shot = Game.Find("ShotPlayerOne(Clone)");
-		Assert.Equal(-2.9f, shot.transform.position.x, 3);
+		Assert.Equal(-2.7f, shot.transform.position.x, 3);
 		Assert.Equal(-4.5f, shot.transform.position.y, 1);
 		Assert.True(shot.GetComponent<Rigidbody>().velocity.x < 0f);
 	}

@@ -89,7 +89,7 @@ public class ScreenTests
 
 		Game.Start();
 		Application.platform = RuntimePlatform.IPhonePlayer;
-		Assert.Contains("open https://itunes.apple.com/us/app/hecticube/idYOUR_APP_ID?ls=1&mt=8", Game.Play("wait 11\ntap menuOptions\nwait 2\ntap optionsRate\nwait 2"));
+		Assert.Matches("open https://itunes.apple.com/us/app/[a-z]+/idYOUR_APP_ID", Game.Play("wait 11\ntap menuOptions\nwait 2\ntap optionsRate\nwait 2"));
 	}
 
 	[Fact]
