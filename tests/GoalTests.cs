@@ -38,7 +38,9 @@ public class GoalTests
 		Game.Play("wait 2.1");
 		Assert.False(top.GetComponent<Renderer>().enabled);
 		Assert.False(Game.Find("goalBottom").GetComponent<Collider>().enabled);
-		Assert.EndsWith("level 02_Game\nlevel 02_Game\n", Game.Play("wait 1.6").Replace("\r", ""));
+		Game.Play("tap touchRegionBottom");
+		Assert.Null(Game.Find("ShotPlayerOne(Clone)"));
+		Assert.EndsWith("level 02_Game\nlevel 02_Game\n", Game.Play("wait 1.5").Replace("\r", ""));
 		Assert.Contains("PlayerOneScore=1", Game.Settings());
 		Assert.True(Game.ShootUntilGameOver());
 		Assert.Equal("2 WINS", Game.Find("endTextBottom(Clone)").GetComponent<TextMesh>().text);
