@@ -111,7 +111,7 @@ public class GameTests
 		Game.Play("hold touchRegionBottom 1.2\nwait 0.45");
 		Assert.True(Camera.main.GetComponent<Kino.AnalogGlitch>().enabled);
 		Assert.True(Game.Until(() => !Camera.main.GetComponent<Kino.AnalogGlitch>().enabled, 5f));
-		Assert.Equal(Camera.main.GetComponent<CameraShake>().transform.position.z, -10f);
+		Assert.Equal(-10f, Camera.main.transform.position.z);
 	}
 
 	[Fact]

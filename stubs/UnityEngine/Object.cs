@@ -19,7 +19,7 @@ namespace UnityEngine
 		internal bool destroyed;
 		private string objectName;
 
-		public virtual string name
+		public string name
 		{
 			get { return objectName; }
 			set { objectName = value; }
@@ -211,19 +211,7 @@ namespace UnityEngine
 
 		internal override bool IsDead { get { return destroyed || gameObject.IsDead; } }
 
-		public override string name
-		{
-			get { return gameObject.name; }
-			set { gameObject.name = value; }
-		}
-
 		public Transform transform { get { return gameObject.transform; } }
-
-		public string tag
-		{
-			get { return gameObject.tag; }
-			set { gameObject.tag = value; }
-		}
 
 		public T GetComponent<T>() where T : class
 		{
@@ -277,7 +265,6 @@ namespace UnityEngine
 		public Vector3 localEulerAngles
 		{
 			get { return eulerAngles; }
-			set { eulerAngles = value; }
 		}
 
 		public Vector3 localScale
