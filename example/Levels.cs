@@ -1,6 +1,5 @@
 // The host's builders for the eight levels, in place of the engine's scene files: each makes the
 // objects that the scripts of that level look up or are wired to, with their inspector values.
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -38,11 +37,9 @@ public static class Levels
 		return box;
 	}
 
-	static MeshRenderer Mesh(GameObject go, bool on = true)
+	static void Mesh(GameObject go, bool on = true)
 	{
-		MeshRenderer mesh = go.AddComponent<MeshRenderer>();
-		mesh.enabled = on;
-		return mesh;
+		go.AddComponent<MeshRenderer>().enabled = on;
 	}
 
 	// A shown item that the manager animates in and out
@@ -58,16 +55,14 @@ public static class Levels
 		return go;
 	}
 
-	static TextMesh Text(GameObject go, string text)
+	static void Text(GameObject go, string text)
 	{
-		TextMesh mesh = go.AddComponent<TextMesh>();
-		mesh.text = text;
-		return mesh;
+		go.AddComponent<TextMesh>().text = text;
 	}
 
-	static void Camera(float x = 0f)
+	static void Camera()
 	{
-		GameObject go = Make("Main Camera", null, x, 0f, -10f);
+		GameObject go = Make("Main Camera", null, 0f, 0f, -10f);
 		go.tag = "MainCamera";
 		go.AddComponent<Camera>().orthographicSize = 6.4f;
 	}
