@@ -9,13 +9,8 @@ public class DestroyExplosion : MonoBehaviour {
 
 	void Start () {
 		sound = GetComponent<AudioSource>();
-		// Integer Random.Range excludes the last clip.
-		sound.clip = audioExplosion[Random.Range(0,audioExplosion.Length-1)];
-	}
-
-	void Update () {
-		// A new ScaleExplosion starts every frame. soundHasPlayed limits the clip to one play, and
-		// the first coroutine to finish destroys the object.
+		// Integer Random.Range excludes its maximum, so Length reaches the last clip.
+		sound.clip = audioExplosion[Random.Range(0,audioExplosion.Length)];
 		StartCoroutine(ScaleExplosion());
 	}
 

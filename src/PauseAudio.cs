@@ -11,7 +11,7 @@ public class PauseAudio : MonoBehaviour {
 	private GameObject[] audioSources;
 	private int i;
 	/// <summary>
-	/// Fixed size 25: a 26th playing source on pause would throw an index exception.
+	/// Sized on each pause to the number of tagged sources, so each playing one has a slot.
 	/// </summary>
 	private GameObject[] pausedAudioSources = new GameObject[25];
 	private bool trigger = true;
@@ -41,6 +41,7 @@ public class PauseAudio : MonoBehaviour {
 		// Resets the write index so each pause fills the list from the start.
 		i = 0;		// reset i if pausing multiple times
 		audioSources = GameObject.FindGameObjectsWithTag("Audio");
+		pausedAudioSources = new GameObject[audioSources.Length];
 
 		foreach (GameObject audioSrc in audioSources)
 		{

@@ -149,10 +149,11 @@ public class PlayerController : MonoBehaviour {
 							{
 								MoveShot(recordedTouch, count);
 							}
-						else if (recordedTouch.phase == TouchPhase.Ended || touchable == false)
+						else if (recordedTouch.phase == TouchPhase.Ended || recordedTouch.phase == TouchPhase.Canceled || touchable == false)
 							{
-								// Also fires when touch has been turned off, such as on pause or
-								// game over, so a held puck is released.
+								// Also fires when the system cancels the touch or touch has been
+								// turned off, such as on pause or game over, so a held puck is
+								// released.
 								FireShot(count);
 							}
 					}
@@ -375,9 +376,9 @@ public class PlayerController : MonoBehaviour {
 			}
 			
 			// this if statement keeps the puck from going beyond the bounds when the player's finger goes past it
-			if (touchCurrentPosition[count].x < spawnLimits[0].position.x)
+			if (touchCurrentPosition[count].x < xPosLimit[0])
 				touchCurrentPosition[count].x = xPosLimit[0];
-			else if (touchCurrentPosition[count].x > spawnLimits[1].position.x)
+			else if (touchCurrentPosition[count].x > xPosLimit[1])
 				touchCurrentPosition[count].x = xPosLimit[1];
 			
 			// move the puck around

@@ -30,8 +30,8 @@ public class ShotController : MonoBehaviour
 
         // Sounds
         sound       = GetComponent<AudioSource>();
-        // The int Range excludes the maximum, so the last clip in audioShot is never chosen.
-        sound.clip  = audioShot[Random.Range(0, audioShot.Length - 1)];
+        // The int Range excludes the maximum, so Length reaches the last clip in audioShot.
+        sound.clip  = audioShot[Random.Range(0, audioShot.Length)];
 
         // Possible Shot angle 01
         correctShotRotation01      = new Vector3(0.0f, 0.0f, 0.0f);

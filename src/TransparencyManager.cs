@@ -60,8 +60,8 @@ public class TransparencyManager : MonoBehaviour
         {
             // Text color fade in/out
             onColour            = _GLOBAL.color[0];
-            // Color uses the 0 to 1 range, so 255 just saturates to fully opaque.
-            onColour.a          = 255;
+            // Color uses the 0 to 1 range, so 1 is fully opaque.
+            onColour.a          = 1;
 
             GetComponent<Renderer>().material.SetColor("_TintColor", offColour);
         }
@@ -177,6 +177,10 @@ public class TransparencyManager : MonoBehaviour
 		transform.position = offPos;
 
         GetComponent<Renderer>().material.color  = offColour;
+        if (isText)
+        {
+            GetComponent<Renderer>().material.SetColor("_TintColor", offColour);
+        }
     }
 
 }

@@ -376,8 +376,12 @@ public class _05_Tutorial_Manager : MonoBehaviour
 			endgameObjects[0].GetComponent<TextMesh>().text = "LOSE";
 			endgameObjects[1].GetComponent<TextMesh>().text = "WIN";
 		}
-		// An early match end jumps to step 7 so AnimateText moves on to step 8 instead of leaving
-		// the tutorial stalled.
+		// An early match end fades off the dialogue on screen and jumps to step 7 so AnimateText
+		// moves on to step 8 instead of leaving the tutorial stalled.
+		if (stepInTutorial < 7)
+		{
+			dialogue[stepInTutorial].SendMessage("AnimateOff");
+		}
 		if (stepInTutorial <= 7)
 		{
 			stepInTutorial = 7;

@@ -42,6 +42,12 @@ public class _GLOBAL : MonoBehaviour
 
 	void Awake()
 	{
+		// When scene 0 loads again, the copy that outlived the first load stays the only one.
+		if (mainLight != null && mainLight != mainLightGroup)
+		{
+			Destroy(gameObject);
+			return;
+		}
 		// Static fields outlive scenes anyway; keeping the object alive is what keeps Update
 		// rotating the light and handling the flags.
 		DontDestroyOnLoad(transform.gameObject);

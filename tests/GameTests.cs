@@ -56,6 +56,19 @@ public class GameTests
 		Assert.Equal(-2.7f, shot.transform.position.x, 3);
 		Assert.Equal(-4.5f, shot.transform.position.y, 1);
 		Assert.True(shot.GetComponent<Rigidbody>().velocity.x < 0f);
+
+		// a touch that the phone cancels lets go of the shot it held
+		Game.Play("wait 3");
+		Touch touch = new Touch();
+		touch.position = Camera.main.WorldToScreenPoint(Game.Find("touchRegionBottom").transform.position);
+		foreach (TouchPhase phase in new[] { TouchPhase.Began, TouchPhase.Stationary, TouchPhase.Canceled })
+		{
+			touch.phase = phase;
+			Input.touches.Add(touch);
+			Game.Play("wait 0.017");
+			Input.touches.Clear();
+		}
+		Assert.Equal(9f, Game.Find("ShotPlayerOne(Clone)").GetComponent<Rigidbody>().velocity.y, 3);
 	}
 
 	[Fact]
