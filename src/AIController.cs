@@ -23,7 +23,7 @@ public class AIController : MonoBehaviour {
 	private bool isCharging;
 	private GameObject currentShot;
 
-	private float defaultXRotation = 180;
+	private float defaultZRotation = 180;
 	public float nextShotTimeMin;
 	public float nextShotTimeMax;
 	private float nextShotTime;
@@ -31,7 +31,7 @@ public class AIController : MonoBehaviour {
 	private PlayerController playerController;
 	private PowerupBarControl powerBarController;
 	private float lastPosition;
-	private float newDefaultXRotation;
+	private float newDefaultZRotation;
 	private bool powerUpActive;
 
 	void Awake () {
@@ -87,7 +87,7 @@ public class AIController : MonoBehaviour {
 		currentShot = Instantiate(shot, shotSpawnPosition, correctShotRotation) as GameObject;
 		currentShot.transform.parent = GameObject.Find("02_GameManager").transform;
 		lastPosition = currentShot.transform.position.x;
-		newDefaultXRotation = defaultXRotation;
+		newDefaultZRotation = defaultZRotation;
 		shotController = currentShot.GetComponent<ShotController>();
 
 		// A roll below shotRatio fires at once. With shotRatio 3, roughly 30% of shots fire
@@ -121,14 +121,14 @@ public class AIController : MonoBehaviour {
 				// Amount of Xpositional change since last AIController position update
 				float posDiff = currentShot.transform.position.x - lastPosition;
 				// Adds positional change to current resting point
-				newDefaultXRotation += posDiff * 30;
+				newDefaultZRotation += posDiff * 30;
 
 				// Max/Min the default resting point
-				if(newDefaultXRotation > defaultXRotation || newDefaultXRotation < defaultXRotation) {
+				if(newDefaultZRotation > defaultZRotation || newDefaultZRotation < defaultZRotation) {
 					// Pulls the tilt 25% back toward 180 each frame, so an offset of 10 becomes
 					// 7.5. At exactly 180 the current angles are kept.
-					newDefaultXRotation = defaultXRotation + ((newDefaultXRotation - defaultXRotation) * 0.75f);
-					tempRotation = new Vector3(0,0,newDefaultXRotation);
+					newDefaultZRotation = defaultZRotation + ((newDefaultZRotation - defaultZRotation) * 0.75f);
+					tempRotation = new Vector3(0,0,newDefaultZRotation);
 				}
 				currentShot.transform.eulerAngles = tempRotation;
 				lastPosition = currentShot.transform.position.x;

@@ -56,8 +56,8 @@ public class PlayerController : MonoBehaviour {
 	private Powerups powerups;
 	private bool firstTouch = true;
 	private float[] lastPosition = new float[2];		// keeps track of last position to compare against the current one for puck's rotational direction (left or right)
-	private float[] defaultXRotation = new float[2];	// default z rotation of each puck
-	private float[] newDefaultXRotation = new float[2];	// current z rotation of each puck while it is being moved
+	private float[] defaultZRotation = new float[2];	// default z rotation of each puck
+	private float[] newDefaultZRotation = new float[2];	// current z rotation of each puck while it is being moved
 	private float[] dist = new float[2];
 
 	// shots fired counter for level specific powerups and level completion: a player can only fire 5 shots in a level, the 6th is the charge shot
@@ -79,9 +79,9 @@ public class PlayerController : MonoBehaviour {
 		aiController = GetComponent<AIController>();
 		powerupBarControl = GetComponent<PowerupBarControl>();
 		powerups = GetComponent<Powerups>();
-		defaultXRotation[0] = 0f;	
+		defaultZRotation[0] = 0f;	
 		// Matches the spawn rotation: slot 1's puck is turned 180 degrees.
-		defaultXRotation[1] = 180f;	
+		defaultZRotation[1] = 180f;	
 	}
 
 	//======================================================================
@@ -332,7 +332,7 @@ public class PlayerController : MonoBehaviour {
 		lastPosition[count] = currentShot[count].transform.position.x;	// used to check puck's rotation
 		// Marks a live puck so FireShot sends it forward exactly once.
 		shotNotInstantiated[count] = false;	// turn shot not instantiated flag off since it's been instantiated
-		newDefaultXRotation[count] = defaultXRotation[count];
+		newDefaultZRotation[count] = defaultZRotation[count];
 	}
 
 	//======================================================================
@@ -391,29 +391,29 @@ public class PlayerController : MonoBehaviour {
 			float travelDistance = currentShot[count].transform.position.x - lastPosition[count];
 			
 			// this tells the puck how much to rotate relative to its travelled distance
-			newDefaultXRotation[count] = newDefaultXRotation[count] + travelDistance * 30;
+			newDefaultZRotation[count] = newDefaultZRotation[count] + travelDistance * 30;
 			
 			// Spin is 30 degrees per unit of x moved, damped by 0.75 each frame toward the default
 			// so it settles back when the finger stops.
 			if (count == 0)
 			{
 				// only rotate when the puck's rotation differs from its default rotation
-				if (newDefaultXRotation[count] > defaultXRotation[count] || newDefaultXRotation[count] < defaultXRotation[count])
+				if (newDefaultZRotation[count] > defaultZRotation[count] || newDefaultZRotation[count] < defaultZRotation[count])
 				{
 					// Example: moving 0.2 units adds 6 degrees, then damping leaves 4.5.
-					newDefaultXRotation[count] = newDefaultXRotation[count] * 0.75f;
-					newRotation = new Vector3(0, 0, -newDefaultXRotation[count]);
+					newDefaultZRotation[count] = newDefaultZRotation[count] * 0.75f;
+					newRotation = new Vector3(0, 0, -newDefaultZRotation[count]);
 				}
 			}
 			else if (count == 1)
 			{
 				// only rotate when the puck's rotation differs from its default rotation
-				if (newDefaultXRotation[count] > defaultXRotation[count] || newDefaultXRotation[count] < defaultXRotation[count])
+				if (newDefaultZRotation[count] > defaultZRotation[count] || newDefaultZRotation[count] < defaultZRotation[count])
 				{
 					// Slot 1 damps its offset from 180 instead, so it settles back at 180 rather
 					// than 0.
-					newDefaultXRotation[count] = 180 + (newDefaultXRotation[count] - defaultXRotation[count]) * 0.75f;
-					newRotation = new Vector3(0, 0, newDefaultXRotation[count]);
+					newDefaultZRotation[count] = 180 + (newDefaultZRotation[count] - defaultZRotation[count]) * 0.75f;
+					newRotation = new Vector3(0, 0, newDefaultZRotation[count]);
 				}
 			}
 
@@ -469,7 +469,7 @@ public class PlayerController : MonoBehaviour {
 				}
 				
 				// reset rotational value
-				newDefaultXRotation[count] = defaultXRotation[count];
+				newDefaultZRotation[count] = defaultZRotation[count];
 				
 				// reset touch numbers / make player not touching
 				recordedTouchNum[count] = -1;
