@@ -37,7 +37,7 @@ public class AIController : MonoBehaviour {
 	void Awake () {
 		// Shots spawn turned 180 degrees about z, and the charging loop treats 180 as the shot's
 		// resting tilt.
-		correctShotRotation.eulerAngles = new Vector3(0,0,180);
+		correctShotRotation.eulerAngles = new Vector3(0,0,defaultZRotation);
 		shotSpawnPosition = shotSpawnBase.position;
 		playerController = GetComponent<PlayerController>();
 		powerBarController = GetComponent<PowerupBarControl>();

@@ -412,7 +412,7 @@ public class PlayerController : MonoBehaviour {
 				{
 					// Slot 1 damps its offset from 180 instead, so it settles back at 180 rather
 					// than 0.
-					newDefaultZRotation[count] = 180 + (newDefaultZRotation[count] - defaultZRotation[count]) * 0.75f;
+					newDefaultZRotation[count] = defaultZRotation[count] + (newDefaultZRotation[count] - defaultZRotation[count]) * 0.75f;
 					newRotation = new Vector3(0, 0, newDefaultZRotation[count]);
 				}
 			}
