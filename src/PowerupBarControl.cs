@@ -33,8 +33,8 @@ public class PowerupBarControl : MonoBehaviour
     public bool[] depleting = new bool[2];
     private bool[] flashBars = new bool[2];
     private float[] speed = new float[2];
-    private bool[] soundPlayed1 = new bool[2];
-    private bool[] soundPlayed2 = new bool[2];
+    private bool[] fullSoundPlayed = new bool[2];
+    private bool[] activatedSoundPlayed = new bool[2];
 
     // Misc
     private bool[] powerupActive = new bool[2];
@@ -56,8 +56,8 @@ public class PowerupBarControl : MonoBehaviour
             // Set speed
             speed[i]   = 0.0f;
 
-            soundPlayed1[i] = false;
-            soundPlayed2[i] = false;
+            fullSoundPlayed[i] = false;
+            activatedSoundPlayed[i] = false;
         }
 
         // Set negative of width of screen
@@ -137,10 +137,10 @@ public class PowerupBarControl : MonoBehaviour
             {
                 // The flag limits the full sound to once per charge; it is cleared when the drain
                 // finishes.
-                if (soundPlayed1[i] == false)
+                if (fullSoundPlayed[i] == false)
                 {
                     GameObject.Find("audioPowerupBarFull").GetComponent<AudioSource>().Play();
-                    soundPlayed1[i] = true;
+                    fullSoundPlayed[i] = true;
                 }
 
                 // Make sure they dont overflow
@@ -165,10 +165,10 @@ public class PowerupBarControl : MonoBehaviour
                     powerupActive[i]        = true;
                 } 
 
-                if (soundPlayed2[i] == false)
+                if (activatedSoundPlayed[i] == false)
                 {
                     GameObject.Find("audioPowerupActivated").GetComponent<AudioSource>().Play();
-                    soundPlayed2[i] = true;
+                    activatedSoundPlayed[i] = true;
                 }
                 
                 // Stops the flash so the plain colour set next is not overwritten below in the
@@ -203,8 +203,8 @@ public class PowerupBarControl : MonoBehaviour
                     charged[i]  = false;
                     depleting[i] = false;
                     speed[i]    = 0.0f;        
-                    soundPlayed1[i] = false;
-                    soundPlayed2[i] = false;
+                    fullSoundPlayed[i] = false;
+                    activatedSoundPlayed[i] = false;
                     powerupActive[i] = false;
                 }
                         
