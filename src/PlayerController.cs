@@ -48,8 +48,8 @@ public class PlayerController : MonoBehaviour {
 	private float lineDrawSpeed = 6f;					// used to draw the line
 	private LineRenderer[] lineRenderer = new LineRenderer[2];
 
-	private AudioSource music1;
-	private AudioSource music2;
+	private AudioSource menuMusic;
+	private AudioSource preGameMusic;
 	private AudioSource sound;
 	private AIController aiController;
 	private PowerupBarControl powerupBarControl;

@@ -15,8 +15,8 @@ public class _01_Menu_Manager : MonoBehaviour
 	public GameObject[] menuItemIcons = new GameObject[8];
 	float screenSizeMultiplier01 = 0.6f;
 	
-	AudioSource music1;
-	AudioSource music2;
+	AudioSource menuMusic;
+	AudioSource preGameMusic;
 	AudioSource sound;
 	
 	bool logoSoundHasPlayed = false;
@@ -60,11 +60,11 @@ public class _01_Menu_Manager : MonoBehaviour
 					letters[j].SendMessage("ChangeTimeToFinish");
 				}
 				
-				music2 = GameObject.Find("musicPreGame").GetComponent<AudioSource>();
-				music2.volume = 0f;
+				preGameMusic = GameObject.Find("musicPreGame").GetComponent<AudioSource>();
+				preGameMusic.volume = 0f;
 				
-				music1 = GameObject.Find("musicMainMenu").GetComponent<AudioSource>();
-				music1.volume = 1f;
+				menuMusic = GameObject.Find("musicMainMenu").GetComponent<AudioSource>();
+				menuMusic.volume = 1f;
 				
 				StartCoroutine(AnimateAll());
 				titleHasAnimated = true;
@@ -120,13 +120,13 @@ public class _01_Menu_Manager : MonoBehaviour
 				{
 					if (menuMusicHasStarted == false)
 					{
-						music2 = GameObject.Find("musicPreGame").GetComponent<AudioSource>();
-						music2.Play();
-						music2.volume = 0f;
+						preGameMusic = GameObject.Find("musicPreGame").GetComponent<AudioSource>();
+						preGameMusic.Play();
+						preGameMusic.volume = 0f;
 						
-						music1 = GameObject.Find("musicMainMenu").GetComponent<AudioSource>();
-						music1.Play();
-						music1.volume = 1f;
+						menuMusic = GameObject.Find("musicMainMenu").GetComponent<AudioSource>();
+						menuMusic.Play();
+						menuMusic.volume = 1f;
 						menuMusicHasStarted = true;
 					}
 					

@@ -21,8 +21,8 @@ public class _02_Game_Manager : MonoBehaviour
 	bool animateOn = true;
 	public bool playerCanGoBack = false;
 	
-	AudioSource music1;
-	AudioSource music2;
+	AudioSource menuMusic;
+	AudioSource preGameMusic;
 	AudioSource sound;
 	
 	float powerUpBarOffPos;
@@ -45,11 +45,11 @@ public class _02_Game_Manager : MonoBehaviour
 	
 	void Start()
 	{
-		music1 = GameObject.Find("musicMainMenu").GetComponent<AudioSource>();
-		music1.volume = 0f;
+		menuMusic = GameObject.Find("musicMainMenu").GetComponent<AudioSource>();
+		menuMusic.volume = 0f;
 		
-		music2 = GameObject.Find("musicPreGame").GetComponent<AudioSource>();
-		music2.volume = 1f;
+		preGameMusic = GameObject.Find("musicPreGame").GetComponent<AudioSource>();
+		preGameMusic.volume = 1f;
 	}
 	
 	void Update()

@@ -21,8 +21,8 @@ public class _05_Tutorial_Manager : MonoBehaviour
 	public Transform spawnPointLeftMin;
 	public Transform spawnPointRightMax;
 	public bool playerCanGoBack;
-	private AudioSource music1;
-	private AudioSource music2;
+	private AudioSource menuMusic;
+	private AudioSource preGameMusic;
 	private AudioSource sound;
 
 		
@@ -60,10 +60,10 @@ public class _05_Tutorial_Manager : MonoBehaviour
 		
 	void Start()
 	{
-		music1 = GameObject.Find ("musicMainMenu").GetComponent<AudioSource>();
-		music1.volume = 0;
-		music2 = GameObject.Find ("musicPreGame").GetComponent<AudioSource>();
-		music2.volume = 1;
+		menuMusic = GameObject.Find ("musicMainMenu").GetComponent<AudioSource>();
+		menuMusic.volume = 0;
+		preGameMusic = GameObject.Find ("musicPreGame").GetComponent<AudioSource>();
+		preGameMusic.volume = 1;
 	}
 		
 	void Update()
