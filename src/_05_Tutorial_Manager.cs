@@ -138,11 +138,11 @@ public class _05_Tutorial_Manager : MonoBehaviour
 			}
 
 			// Either goal reporting a score advances the step.
-			bool a = tutorialElements[2].GetComponent<GoalControl>().notifyTutorial;
-			bool b = tutorialElements[3].GetComponent<GoalControl>().notifyTutorial;
+			bool goalOneHit = tutorialElements[2].GetComponent<GoalControl>().notifyTutorial;
+			bool goalTwoHit = tutorialElements[3].GetComponent<GoalControl>().notifyTutorial;
 		
-			if ((a == true && stateInTransition == false) ||
-				(b == true && stateInTransition == false))
+			if ((goalOneHit == true && stateInTransition == false) ||
+				(goalTwoHit == true && stateInTransition == false))
 			{
 				StartCoroutine (AnimateText());
 			}
