@@ -69,10 +69,9 @@ public class AIController : MonoBehaviour {
 		cubeVelocity = cube.GetComponent<Rigidbody>().velocity.x;
 		distance = shotSpawnBase.position.y - cube.transform.position.y;
 
-		float xPos = cubePosX;
 		// Adds up to half a unit of random error before clamping to the spawn limits. For example,
 		// a cube at x 2.3 gives a spawn x between 1.8 and 2.8.
-		xPos = cubePosX + Random.Range(-0.5f,0.5f);
+		float xPos = cubePosX + Random.Range(-0.5f,0.5f);
 
 		if(xPos < playerController.spawnLimits[0].position.x) {
 			xPos = playerController.spawnLimits[0].position.x;

@@ -92,11 +92,8 @@ public class _00_Load_Manager : MonoBehaviour
         PlayerPrefs.SetInt("PlayerOneScore", 0);
         PlayerPrefs.SetInt("PlayerTwoScore", 0);
 
-        // getData From Storage
-        int data                  = PlayerPrefs.GetInt("Main Colour");
-
         // Set Main Colour
-        _GLOBAL.colorNum          = data;
+        _GLOBAL.colorNum          = PlayerPrefs.GetInt("Main Colour");
         _GLOBAL.changeColor       = true;
         _GLOBAL.nextShotTimeMax   = PlayerPrefs.GetFloat("Next Shot Time Max");
         _GLOBAL.tutorialState     = PlayerPrefs.GetInt("Tutorial State");

@@ -262,7 +262,6 @@ public class _03_Themes_Manager : MonoBehaviour
 			//animate HUD
 			if(elapsedTime < _GLOBAL.animSpeed * 0.5f)
 			{
-				Color newWhite = _GLOBAL.color[0];
 				currentThemeName.GetComponent<Renderer>().material.color = Color.Lerp(currentWhite, currentOffColor,  Mathf.SmoothStep(0f, 1f, Mathf.SmoothStep(0f, 1f, elapsedTime / (colorTime))));
 			}
 			else if(elapsedTime > _GLOBAL.animSpeed * 0.5f)

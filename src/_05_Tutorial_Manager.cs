@@ -400,8 +400,7 @@ public class _05_Tutorial_Manager : MonoBehaviour
 		}
 		else
 		{
-			AudioSource sound4 = GameObject.Find ("audioBackToMenu").GetComponent<AudioSource>();
-			sound4.Play ();
+			GameObject.Find ("audioBackToMenu").GetComponent<AudioSource>().Play ();
 		}
 
 		playerCanGoBack = false;
