@@ -48,13 +48,13 @@ public class _03_Themes_Manager : MonoBehaviour
 	{
 		// Both wipe positions sit on the right screen edge; off is the bottom, on is the top, so
 		// the pivot slides upward during a change.
-		offPos = new Vector3(Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, 0, 0)).x, Camera.main.ScreenToWorldPoint(new Vector3(0, 0, 0)).y, 0.1f - 0.1f);
+		offPos = new Vector3(Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, 0, 0)).x, Camera.main.ScreenToWorldPoint(new Vector3(0, 0, 0)).y, 0f);
 
 		screenWipePivot.transform.position = offPos;
 		
 		// This assignment overrides the one above, so the pivot starts at onPos until ChangeTheme
 		// lerps it back from offPos.
-		onPos = new Vector3(Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, 0, 0)).x, Camera.main.ScreenToWorldPoint(new Vector3(0, Screen.height, 0)).y, 0.1f - 0.1f);
+		onPos = new Vector3(Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, 0, 0)).x, Camera.main.ScreenToWorldPoint(new Vector3(0, Screen.height, 0)).y, 0f);
 		
 		screenWipePivot.transform.position = onPos;
 		

@@ -274,13 +274,13 @@ public class _05_Tutorial_Manager : MonoBehaviour
 		if (stageObjects [8] != null) // TOP GAME LINE
 		{
 			stageObjects [8].transform.localScale = new Vector3 (Camera.main.ScreenToWorldPoint (new Vector3 (Screen.width * screenSizeMultiplier01, 0, 0)).x, 1, 0.175f);
-			stageObjects [8].transform.position = new Vector3 (0, Camera.main.ScreenToWorldPoint (new Vector3 (0, Screen.height, 0)).y, 0 - 0.001f);
+			stageObjects [8].transform.position = new Vector3 (0, Camera.main.ScreenToWorldPoint (new Vector3 (0, Screen.height, 0)).y, -0.001f);
 		}
 
 		if (stageObjects [9] != null) // BOTTOM GAME LINE
 		{
 			stageObjects [9].transform.localScale = new Vector3 (Camera.main.ScreenToWorldPoint (new Vector3 (Screen.width * screenSizeMultiplier01, 0, 0)).x, 1, 0.175f);
-			stageObjects [9].transform.position = new Vector3 (0, Camera.main.ScreenToWorldPoint (new Vector3 (0, 0, 0)).y, 0 - 0.001f);
+			stageObjects [9].transform.position = new Vector3 (0, Camera.main.ScreenToWorldPoint (new Vector3 (0, 0, 0)).y, -0.001f);
 		}
 
 		// Twice the right screen edge puts the power-up bars fully off-screen; the left bar sits
